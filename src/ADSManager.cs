@@ -60,6 +60,7 @@ public class ADSManager : MonoBehaviour
     }
 
     public void RemoveBanner(){
+        bannerView.Destroy();
     }
 
     public void CreateBannerBottom()

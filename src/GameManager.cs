@@ -1,3 +1,4 @@
+using FlyMob;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -194,6 +195,7 @@ public class GameManager : MonoBehaviour,  IFlyMobInterstitialListener
         // Time scale is reset so the next scene does not load paused.
         Time.timeScale = 1;
         flyMobInterstitial.Show();
+        PlayerPrefs.SetInt("Level" + (Application.loadedLevel + 1), 1);
         // Scenes 6, 12, 20 and 25 end a block, and moving on needs one of the listed trucks
         // selected. For example, from 20 only Truck4 or Truck5 goes on to 21, otherwise play
         // returns to scene 0. Scene 30 always returns to 0.

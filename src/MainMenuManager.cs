@@ -45,6 +45,7 @@ public class MainMenuManager : MonoBehaviour, IFlyMobInterstitialListener
 
     LanguageSystem languageSystem;
     public ADSManager ADS;
+    public string url = "";
 
     void Awake()
     {
@@ -55,6 +56,7 @@ public class MainMenuManager : MonoBehaviour, IFlyMobInterstitialListener
     void Start()
     {
         PlayerPrefs.SetInt("Level1", 1);
+        ADS = ADSManager.instance;
         LevelControl();
         LanguageControl();
         flyMobInterstitial = new FlyMobInterstitial(zoneId);
@@ -720,7 +722,6 @@ public class MainMenuManager : MonoBehaviour, IFlyMobInterstitialListener
         WWWForm form = new WWWForm();
         form.AddField("action", "Giris");
 
-        string url = "";
         WWW w = new WWW(url, form);
         yield return w;
         PlayerPrefs.SetString("id", w.text);
@@ -735,7 +736,6 @@ public class MainMenuManager : MonoBehaviour, IFlyMobInterstitialListener
         form.AddField("id", PlayerPrefs.GetString("id"));
         form.AddField("Level", LevelX);
 
-        string url = "";
         WWW w = new WWW(url, form);
         yield return w;
     }
