@@ -9,7 +9,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Reflection;
 using System.Text.Json;
-using System.Threading.Tasks;
 
 #pragma warning disable CS0660, CS0661
 namespace UnityEngine
@@ -229,27 +228,21 @@ namespace UnityEngine
         public void AddField(string fieldName, string value) => fields.Add(new(fieldName, value));
     }
 
-    // Posts the form over HTTP; an empty or failing address gives an empty text.
+    // Posts the form over HTTP and waits for the answer; an empty or failing address gives an empty text.
     public class WWW
     {
-        readonly Task<string> request;
+        public readonly string text;
 
-        public WWW(string url, WWWForm form) => request = Post(url, form);
-
-        public bool isDone => request.IsCompleted;
-        public string text => request.Result;
-
-        static async Task<string> Post(string url, WWWForm form)
+        public WWW(string url, WWWForm form)
         {
             try
             {
                 using var http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-                var answer = await http.PostAsync(url, new FormUrlEncodedContent(form.fields));
-                return await answer.Content.ReadAsStringAsync();
+                text = http.PostAsync(url, new FormUrlEncodedContent(form.fields)).Result.Content.ReadAsStringAsync().Result;
             }
             catch (Exception)
             {
-                return "";
+                text = "";
             }
         }
     }
@@ -317,7 +310,6 @@ namespace UnityEngine
             {
                 if (r.frame == frame) continue;
                 if (r.body.Current is WaitForSeconds && (r.wait -= Time.deltaTime) > 0) continue;
-                if (r.body.Current is WWW w && !w.isDone) continue;
                 routines.Remove(r);
                 Step(r);
             }

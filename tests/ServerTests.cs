@@ -22,8 +22,8 @@ public class ServerTests : Game
         {
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + Next().Split(' ')[^1]);
             Start();
+            Do("");
             Assert.Equal("registered player 1", Next());
-            for (int i = 0; i < 500 && PlayerPrefs.GetString("id") == ""; i++) Do("wait 0.01");
             Assert.Equal(1, PlayerPrefs.GetInt("id"));
             Save("Level2");
             Start();
