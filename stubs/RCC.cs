@@ -10,9 +10,4 @@ public class RCCUIController : MonoBehaviour
 public class RCCCarCamera : MonoBehaviour
 {
     public Transform playerCar;
-
-    void Update()
-    {
-        if (playerCar) transform.position = playerCar.position;
-    }
 }
