@@ -111,12 +111,11 @@ public class ADSManager : MonoBehaviour
     void Update()
     {
         // Polled each frame, a set wantVideo waits until a video is ready. It is then shown once,
-        // earnings are added, and the flag is cleared.
+        // earnings are added when it is watched to the end, and the flag is cleared.
         if (wantVideo && Advertisement.IsReady())
         {
 
-            Advertisement.Show();
-            MMM.AddVideoEarnings();
+            Advertisement.Show(new ShowOptions { resultCallback = result => { if (result == ShowResult.Finished) MMM.AddVideoEarnings(); } });
             
             CreateNewVideo();
             wantVideo = false;

@@ -33,8 +33,8 @@ public class GameManager : MonoBehaviour,  IFlyMobInterstitialListener
         flyMobInterstitial.AddListener(this);
         flyMobInterstitial.Load();
 
-        // Saved keys run "Truck0isSelected" to "Truck5isSelected", and truck i uses list entry
-        // i-1. For example, Truck3 activates Trucks[2].
+        // Keys "Truck0isSelected" to "Truck5isSelected" are read; the main menu saves only 1 to 5,
+        // and truck i uses list entry i-1. For example, Truck3 activates Trucks[2].
         for (int i = 0; i < 6; i++)
         {
 
@@ -108,6 +108,7 @@ public class GameManager : MonoBehaviour,  IFlyMobInterstitialListener
         // The Escape key is the Android back button.
         if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
         {
+            Time.timeScale = 1;
             Application.LoadLevel("MainMenu");
             return;
         }

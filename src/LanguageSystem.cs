@@ -107,9 +107,9 @@ public class LanguageSystem : MonoBehaviour {
             if (line.Contains("[" + value + "]"))
             {   
                 
-                // IndexOf gives the first identical line, so duplicate lines resolve to the
-                // earliest one.
-                int no = Lines.IndexOf(line);
+                // IndexOf searches from the selected block, so a line identical in an earlier
+                // block still resolves to the selected one.
+                int no = Lines.IndexOf(line, d1 + 1);
                 if (no > d1 && no < d2)
                 {
                     string s = Lines[no];

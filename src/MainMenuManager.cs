@@ -170,7 +170,7 @@ public class MainMenuManager : MonoBehaviour, IFlyMobInterstitialListener
             PlayerPrefs.SetInt("Truck" + TruckOrder + "isSelected", 1);
             RefreshGarageButtons();
         }
-        else
+        else if (TruckOrder != 0)
         {
             if (MoneySystem.MainMoney >= TrucksPrice[TruckOrder - 1])
             {
@@ -317,7 +317,7 @@ public class MainMenuManager : MonoBehaviour, IFlyMobInterstitialListener
                 TruckOrder--;
                 if (TruckOrder <= 0)
                 {
-                    TruckOrder = 1;
+                    TruckOrder++;
                 }
                 else
                 {
@@ -724,8 +724,11 @@ public class MainMenuManager : MonoBehaviour, IFlyMobInterstitialListener
 
         WWW w = new WWW(url, form);
         yield return w;
-        PlayerPrefs.SetString("id", w.text);
-        PlayerPrefs.SetInt("kullaniciKaydedildi", 1);
+        if (string.IsNullOrEmpty(w.error))
+        {
+            PlayerPrefs.SetString("id", w.text);
+            PlayerPrefs.SetInt("kullaniciKaydedildi", 1);
+        }
     }
 
     IEnumerator LevelGuncelle(string LevelX)

@@ -88,11 +88,20 @@ namespace UnityEngine.Advertisements
 
         public static bool IsReady() => ready;
 
-        public static void Show()
+        // The stand-in's video always plays to its end.
+        public static void Show(ShowOptions options)
         {
             ready = false;
             System.Console.WriteLine("[Unity Ads] video shown");
+            options.resultCallback(ShowResult.Finished);
         }
+    }
+
+    public enum ShowResult { Failed, Skipped, Finished }
+
+    public class ShowOptions
+    {
+        public System.Action<ShowResult> resultCallback;
     }
 }
 

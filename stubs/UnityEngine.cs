@@ -228,21 +228,24 @@ namespace UnityEngine
         public void AddField(string fieldName, string value) => fields.Add(new(fieldName, value));
     }
 
-    // Posts the form over HTTP and waits for the answer; an empty or failing address gives an empty text.
+    // Posts the form over HTTP and waits for the answer; an empty or failing address gives an empty text and an error.
     public class WWW
     {
-        public readonly string text;
+        public readonly string text, error;
 
         public WWW(string url, WWWForm form)
         {
             try
             {
                 using var http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-                text = http.PostAsync(url, new FormUrlEncodedContent(form.fields)).Result.Content.ReadAsStringAsync().Result;
+                var answer = http.PostAsync(url, new FormUrlEncodedContent(form.fields)).Result;
+                text = answer.Content.ReadAsStringAsync().Result;
+                if (!answer.IsSuccessStatusCode) error = (int)answer.StatusCode + " " + answer.ReasonPhrase;
             }
-            catch (Exception)
+            catch (Exception e)
             {
                 text = "";
+                error = e.Message;
             }
         }
     }

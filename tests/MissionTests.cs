@@ -101,7 +101,7 @@ public class MissionTests : Game
     public void BackKeyReturnsToTheMainMenu()
     {
         Start();
-        Do("MainMenuManager.ClickLevel 1", "key Escape", "");
-        Assert.Equal(0, Application.loadedLevel);
+        Do("MainMenuManager.ClickLevel 1", "GameManager.PauseB open", "key Escape", "");
+        Assert.Equal((0, 1f), (Application.loadedLevel, Time.timeScale));
     }
 }
