@@ -7,30 +7,30 @@ public class LanguageSystem : MonoBehaviour {
 
 
     /// <summary>
-    /// Each language block spans WordCount + 2 lines. For language index 1, d1 = 36 and d2 = 71, so
-    /// lines 37 to 70 are accepted.
+    /// Each language block spans WordCount + 2 lines. For language index 1, blockStart = 36 and
+    /// blockEnd = 71, so lines 37 to 70 are accepted.
     /// </summary>
     static int WordCount = 34;
 
 
-  private string[] LinesS;
+  private string[] FileLines;
   List<string> Languages = new List<string>();
   List<string> Lines = new List<string>();
-  List<int> Ranking = new List<int>();
+  List<int> LanguageLineIndexes = new List<int>();
   string LangSystemPath = "LanguageSystem";
 
-    int d1,d2;
-    string NewWord, availableLang;
+    int blockStart,blockEnd;
+    string NewWord, selectedLang;
 
 	// Use this for initialization
 	void Awake () {
     TextAsset data = Resources.Load(LangSystemPath) as TextAsset;
 
-    LinesS = data.text.Split('\n');
+    FileLines = data.text.Split('\n');
 
-    foreach (var line in LinesS)
+    foreach (var line in FileLines)
     {
-      Lines.Add(line.ToString());
+      Lines.Add(line);
     }
 
 
@@ -54,7 +54,7 @@ public class LanguageSystem : MonoBehaviour {
       foreach(var line in Lines){
         if(line.Contains("<"+Languages[i]+">"))
         {
-          Ranking.Add(Lines.IndexOf(line));
+          LanguageLineIndexes.Add(Lines.IndexOf(line));
         }
       }
     }
@@ -67,17 +67,17 @@ public class LanguageSystem : MonoBehaviour {
 
 
     void Init(){
-        // If the saved language is not listed, d1 and d2 keep their earlier values. At the start
-        // both are 0, so no line is accepted.
-        availableLang = PlayerPrefs.GetString("selectedLang");
+        // If the saved language is not listed, blockStart and blockEnd keep their earlier values. At
+        // the start both are 0, so no line is accepted.
+        selectedLang = PlayerPrefs.GetString("selectedLang");
       
 
         foreach (var lang in Languages)
         {
-            if (lang == availableLang)
+            if (lang == selectedLang)
             {
-                d1 = Languages.IndexOf(lang) * (WordCount + 2);
-                d2 = d1 + WordCount + 1;   
+                blockStart = Languages.IndexOf(lang) * (WordCount + 2);
+                blockEnd = blockStart + WordCount + 1;   
             }
         }
 
@@ -109,8 +109,8 @@ public class LanguageSystem : MonoBehaviour {
                 
                 // IndexOf searches from the selected block, so a line identical in an earlier
                 // block still resolves to the selected one.
-                int no = Lines.IndexOf(line, d1 + 1);
-                if (no > d1 && no < d2)
+                int no = Lines.IndexOf(line, blockStart + 1);
+                if (no > blockStart && no < blockEnd)
                 {
                     string s = Lines[no];
                     // The value is the text between the first and last double quote on the line.
