@@ -114,8 +114,8 @@ public class GameManager : MonoBehaviour,  IFlyMobInterstitialListener
         }
 
 
-    // lock1 is cleared when the horn starts and set again inside the fade, so releasing the button
-    // starts a fade only while lock1 is false.
+    // hornFadeStarted is cleared when the horn starts and set again inside the fade, so releasing
+    // the button starts a fade only while hornFadeStarted is false.
     if (HornButton){
 
 		    if (HornButton.pressing) {
@@ -123,10 +123,10 @@ public class GameManager : MonoBehaviour,  IFlyMobInterstitialListener
                if (!HornAudioSorce.isPlaying){ 
                    HornAudioSorce.loop = true;
 		            HornAudioSorce.Play ();
-                   lock1 = false;
+                   hornFadeStarted = false;
         }
 			} else
-			if (!lock1){
+			if (!hornFadeStarted){
 				StartCoroutine (muteHornAudio ());
 			}
 		    }
@@ -140,7 +140,7 @@ public class GameManager : MonoBehaviour,  IFlyMobInterstitialListener
   }
 
 
-    private bool lock1 = true;
+    private bool hornFadeStarted = true;
 	private IEnumerator muteHornAudio(){
 		// Ten steps of 0.1 take the volume from 1 down to about 0, with each wait lasting at least
 		// one frame. The last step stops the sound and restores volume 1 for the next press.
@@ -148,7 +148,7 @@ public class GameManager : MonoBehaviour,  IFlyMobInterstitialListener
 		while (i<10) {
 			yield return new WaitForSeconds (0.0089f);
 			HornAudioSorce.volume -= 0.1f;
-            lock1 = true;
+            hornFadeStarted = true;
             if (i == 9)
             {
                 HornAudioSorce.loop = false;
