@@ -37,7 +37,7 @@ public class MainMenuManager : MonoBehaviour, IFlyMobInterstitialListener
     private bool CamPos1, CamPos2, CamPos3, CamPos4, CamPos5, CamPos6;
     public Text GarageStatus;
     private int TruckOrder;
-    private bool prevention;
+    private bool cameraMoving;
     public Image BuyButton;
     public Text BuyButtonText;
     public Text PriceT;
@@ -69,62 +69,62 @@ public class MainMenuManager : MonoBehaviour, IFlyMobInterstitialListener
     {
         if (CamPos1)
         {
-            prevention = true;
+            cameraMoving = true;
             Camera.position = Vector3.MoveTowards(Camera.position, CameraPositions[0].position, Time.deltaTime * CameraMoveSpeed);
             if (Camera.position == CameraPositions[0].position)
             {
                 CamPos1 = false;
-                prevention = false;
+                cameraMoving = false;
             }
         }
         if (CamPos2)
         {
-            prevention = true;
+            cameraMoving = true;
             Camera.position = Vector3.MoveTowards(Camera.position, CameraPositions[1].position, Time.deltaTime * CameraMoveSpeed);
             if (Camera.position == CameraPositions[1].position)
             {
                 CamPos2 = false;
-                prevention = false;
+                cameraMoving = false;
             }
         }
         if (CamPos3)
         {
-            prevention = true;
+            cameraMoving = true;
             Camera.position = Vector3.MoveTowards(Camera.position, CameraPositions[2].position, Time.deltaTime * CameraMoveSpeed);
             if (Camera.position == CameraPositions[2].position)
             {
                 CamPos3 = false;
-                prevention = false;
+                cameraMoving = false;
             }
         }
         if (CamPos4)
         {
-            prevention = true;
+            cameraMoving = true;
             Camera.position = Vector3.MoveTowards(Camera.position, CameraPositions[3].position, Time.deltaTime * CameraMoveSpeed);
             if (Camera.position == CameraPositions[3].position)
             {
                 CamPos4 = false;
-                prevention = false;
+                cameraMoving = false;
             }
         }
         if (CamPos5)
         {
-            prevention = true;
+            cameraMoving = true;
             Camera.position = Vector3.MoveTowards(Camera.position, CameraPositions[4].position, Time.deltaTime * CameraMoveSpeed);
             if (Camera.position == CameraPositions[4].position)
             {
                 CamPos5 = false;
-                prevention = false;
+                cameraMoving = false;
             }
         }
         if (CamPos6)
         {
-            prevention = true;
+            cameraMoving = true;
             Camera.position = Vector3.MoveTowards(Camera.position, CameraPositions[5].position, Time.deltaTime * CameraMoveSpeed);
             if (Camera.position == CameraPositions[5].position)
             {
                 CamPos6 = false;
-                prevention = false;
+                cameraMoving = false;
             }
         }
     }
@@ -276,7 +276,7 @@ public class MainMenuManager : MonoBehaviour, IFlyMobInterstitialListener
     {
         if (type == "Right")
         {
-            if (!prevention)
+            if (!cameraMoving)
             {
                 TruckOrder++;
                 if (TruckOrder > TruckCount)
@@ -312,7 +312,7 @@ public class MainMenuManager : MonoBehaviour, IFlyMobInterstitialListener
         }
         else
         {
-            if (!prevention)
+            if (!cameraMoving)
             {
                 TruckOrder--;
                 if (TruckOrder <= 0)
