@@ -76,21 +76,21 @@ public class LanguageManager : MonoBehaviour {
         {
             back.text = languageSystem.takeData("BACK");
         }
-        foreach (var MyT  in mainMenu.FreeMoneyT)
+        foreach (var freeMoney  in mainMenu.FreeMoneyT)
         {
-            MyT.text = languageSystem.takeData("FREE_MONEY");
+            freeMoney.text = languageSystem.takeData("FREE_MONEY");
         }
-        foreach (var MyT  in mainMenu.MoneyT)
+        foreach (var money  in mainMenu.MoneyT)
         {
-            MyT.text = languageSystem.takeData("MONEY");
+            money.text = languageSystem.takeData("MONEY");
         }
-        foreach (var MsT  in mainMenu.MissionsT)
+        foreach (var missions  in mainMenu.MissionsT)
         {
-            MsT.text = languageSystem.takeData("MISSIONS");
+            missions.text = languageSystem.takeData("MISSIONS");
         }
-        foreach (var StT  in mainMenu.SettingsT)
+        foreach (var settings  in mainMenu.SettingsT)
         {
-            StT.text = languageSystem.takeData("SETTINGS");
+            settings.text = languageSystem.takeData("SETTINGS");
         }
 
 
@@ -106,9 +106,9 @@ public class LanguageManager : MonoBehaviour {
       level.NextT.text = languageSystem.takeData("NEXT");
       level.LoadingT.text = languageSystem.takeData("LOADING");
 
-      foreach (var MM  in level.MainMenuT)
+      foreach (var mainMenuT  in level.MainMenuT)
       {
-          MM.text = languageSystem.takeData("MAIN_MENU");
+          mainMenuT.text = languageSystem.takeData("MAIN_MENU");
       }
 
     }
