@@ -29,8 +29,8 @@ public class ADSManager : MonoBehaviour
     void Start()
     {
         interstitial = new InterstitialAd("ca-app-pub-0000000000000000/0000000000");
-        AdRequest request2 = new AdRequest.Builder().Build();
-        interstitial.LoadAd(request2);      
+        AdRequest interstitialRequest = new AdRequest.Builder().Build();
+        interstitial.LoadAd(interstitialRequest);      
         
         // Build index 0 is the scene GameManager loads for the main menu. Only there is the Unity
         // Ads video prepared and the banner created, at the bottom.
@@ -87,8 +87,8 @@ public class ADSManager : MonoBehaviour
     public void CreateInterstital()
     {
         interstitial = new InterstitialAd("ca-app-pub-0000000000000000/0000000000");
-        AdRequest request2 = new AdRequest.Builder().Build();
-        interstitial.LoadAd(request2);      
+        AdRequest interstitialRequest = new AdRequest.Builder().Build();
+        interstitial.LoadAd(interstitialRequest);      
     }
 
     public void ShowInterstital()
